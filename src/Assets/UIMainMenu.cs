@@ -108,7 +108,7 @@ public class UIMainMenu : MonoBehaviour
     }
     public void ShowLeaderBoard()
     {
-        
+        Social.ShowLeaderboardUI();
     }
 #endregion
 }

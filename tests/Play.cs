@@ -1,0 +1,77 @@
+// Plays the game through the host's scene table: a fresh phone (its own PlayerPrefs file) for every test,
+// typed commands as a player would type them, and what the screen and the game's fields then hold.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class Play : IDisposable
+{
+    private readonly string prefs = Path.Combine(Path.GetTempPath(), "xo-prefs-" + Guid.NewGuid().ToString("N") + ".txt");
+    protected readonly StringWriter output = new StringWriter();
+
+    protected Play()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS", prefs);
+        Engine.Out = output;
+        Engine.Log = TextWriter.Null;
+        Host.Start(1);
+    }
+
+    public void Dispose()
+    {
+        Assert.Empty(Engine.Errors);
+        File.Delete(prefs);
+    }
+
+    /// <summary>Types the commands, one a line, as the player at the console.</summary>
+    protected void Type(params string[] commands)
+    {
+        foreach (string command in commands)
+            Host.Command(command);
+    }
+
+    /// <summary>Quits and starts the game again on the same phone, after the given minutes away.</summary>
+    protected void Restart(double minutesAway = 0)
+    {
+        Type("quit");
+        if (minutesAway > 0)
+            PlayerPrefs.SetString("CurrentTime", DateTime.Now.AddMinutes(-minutesAway).ToString());
+        Host.Start(1);
+    }
+
+    protected static T Live<T>() where T : Component
+    {
+        return Engine.Live<T>().Last();
+    }
+
+    protected static T Field<T>(object target, string name)
+    {
+        for (Type type = target.GetType(); type != null; type = type.BaseType)
+        {
+            FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (field != null)
+                return (T)field.GetValue(target);
+        }
+        throw new MissingFieldException(target.GetType().Name, name);
+    }
+
+    protected static string Text<TComponent>(string field) where TComponent : Component
+    {
+        return Field<UnityEngine.UI.Text>(Live<TComponent>(), field).text;
+    }
+
+    protected static bool Shown<TComponent>(string field) where TComponent : Component
+    {
+        return Field<GameObject>(Live<TComponent>(), field).activeInHierarchy;
+    }
+
+    protected string Screen()
+    {
+        return Host.Show();
+    }
+}
