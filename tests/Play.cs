@@ -39,8 +39,7 @@ public abstract class Play : IDisposable
     protected void Restart(double minutesAway = 0)
     {
         Type("quit");
-        if (minutesAway > 0)
-            PlayerPrefs.SetString("CurrentTime", DateTime.Now.AddMinutes(-minutesAway).ToString());
+        PlayerPrefs.SetString("CurrentTime", DateTime.Now.AddMinutes(-minutesAway).ToString());
         Host.Start(1);
     }
 

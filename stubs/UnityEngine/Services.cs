@@ -200,6 +200,8 @@ namespace UnityEngine
 
         public static void ShowLeaderboardUI()
         {
+            if (boards.Count == 0)
+                Engine.Out.WriteLine("leaderboard: no scores yet");
             foreach (var board in boards)
                 Engine.Out.WriteLine("leaderboard " + board.Key + ": " + board.Value);
         }

@@ -73,6 +73,8 @@ public class LiveManager : MonoBehaviour
 				{
 					PlayerPrefs.SetInt("Hearts", 3);
 
+					ScoreManager.instance.ScoreOfHeartsPro = 3;
+
 					currentTime = System.DateTime.Now;
 
 					arrivalTime = System.DateTime.Now;
