@@ -11,6 +11,13 @@ using Xunit;
 
 public abstract class Play : IDisposable
 {
+    /// <summary>The board's rows, columns and diagonals, by cell.</summary>
+    protected static readonly int[][] lines =
+    {
+        new[] { 0, 1, 2 }, new[] { 3, 4, 5 }, new[] { 6, 7, 8 }, new[] { 0, 3, 6 },
+        new[] { 1, 4, 7 }, new[] { 2, 5, 8 }, new[] { 0, 4, 8 }, new[] { 2, 4, 6 }
+    };
+
     private readonly string prefs = Path.Combine(Path.GetTempPath(), "xo-prefs-" + Guid.NewGuid().ToString("N") + ".txt");
     protected readonly StringWriter output = new StringWriter();
 

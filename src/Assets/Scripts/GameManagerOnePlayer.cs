@@ -1664,7 +1664,7 @@ public class GameManagerOnePlayer : MonoBehaviour
             case "Medium":
                 textCalculateScoreRound.text = "2";
                 yield return new WaitForSeconds(0.7f);
-                textCalculateScoreRound.text = PlayerPrefs.GetInt("PlayerScore").ToString() + " + 1";
+                textCalculateScoreRound.text = PlayerPrefs.GetInt("PlayerScore").ToString() + " + 2";
                 break;
             case "Hard":
                 textCalculateScoreRound.text = "3";

@@ -1,0 +1,255 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class OnePlayerTests : Play
+{
+    private static GameManagerOnePlayer Game { get { return GameManagerOnePlayer.instance; } }
+
+    private static string Board()
+    {
+        return string.Concat(Field<Text[]>(Game, "texts").Select(t => t.text == string.Empty ? "." : t.text));
+    }
+
+    private void Begin(string mode, int rounds, string character)
+    {
+        Type("UIMainMenu.StartOnePlayer", "UIOnePlayerController.ChooseGamePlayMode " + mode,
+            "UIOnePlayerController.ChooseRound " + rounds, "UIOnePlayerController.ChooseCharacter " + character);
+    }
+
+    private void Tap(int cell)
+    {
+        Type("GameManagerOnePlayer.Buttons " + cell, "wait 1.5");
+    }
+
+    private static int Completing(string board, char mark)
+    {
+        foreach (int[] line in lines)
+            if (line.Count(c => board[c] == mark) == 2 && line.Any(c => board[c] == '.'))
+                return line.First(c => board[c] == '.');
+        return -1;
+    }
+
+    /// <summary>The player wins where he can, else blocks, else takes the centre, a corner, a side.</summary>
+    private void PlayWell(char mine, char theirs)
+    {
+        while (Field<string>(Game, "whoIsWon") == null)
+        {
+            string board = Board();
+            int cell = Completing(board, mine);
+            if (cell < 0)
+                cell = Completing(board, theirs);
+            if (cell < 0)
+                cell = new[] { 4, 0, 2, 6, 8, 1, 3, 5, 7 }.First(c => board[c] == '.');
+            Tap(cell);
+        }
+    }
+
+    /// <summary>Taps the player's and S7S's cells in turn, before S7S's second of thought runs out.</summary>
+    private void PlayBothSides(params int[] cells)
+    {
+        foreach (int cell in cells)
+            Type("GameManagerOnePlayer.Buttons " + cell);
+    }
+
+    private AudioSource Effects()
+    {
+        return AudioManagerOnePlayer.instance.SourceEffectPro;
+    }
+
+    [Fact]
+    public void ChoosingSetsTheGameAndLoadsTheMenusTheme()
+    {
+        PlayerPrefs.SetString("Theme", "S7sman");
+        Begin("Hard", 3, "X");
+        Assert.Equal("Hard", Game.GamePlayModePro);
+        Assert.Equal(3, Game.RoundPro);
+        Assert.True(Game.ButtonsPro.All(b => b.interactable));
+        Assert.NotNull(GameObject.Find("Theme").transform.Find("Shs_Idle").GetComponent<Animator>());
+        Assert.Equal("spritesPaues[1]", Field<Button>(Game, "buttonPause").image.sprite.name);
+
+        Type("UIOnePlayerController.PlayAgain", "UIOnePlayerController.ChooseGamePlayMode Easy",
+            "UIOnePlayerController.ChooseRound 1", "UIOnePlayerController.ChooseCharacter O");
+        Assert.True(Game.ButtonsPro.All(b => !b.interactable));
+        Type("wait 0.8");
+        Assert.Equal(".........", Board());
+        Type("wait 0.2");
+        Assert.Equal(1, Board().Count(c => c == 'X'));
+    }
+
+    [Fact]
+    public void EasyAnswersAfterASecondOnAFreeCell()
+    {
+        Begin("Easy", 1, "X");
+        Type("GameManagerOnePlayer.Buttons 4", "wait 0.8");
+        Assert.Equal("....X....", Board());
+        Type("wait 0.2");
+        Assert.Equal(1, Board().Count(c => c == 'O'));
+        Assert.Equal('X', Board()[4]);
+    }
+
+    [Fact]
+    public void MediumBlocksThePlayersLine()
+    {
+        Begin("Medium", 1, "X");
+        Tap(0);
+        string board = Board();
+        int[] line = lines.Where(l => l.Contains(0)).First(l => board[l[1]] == '.' && board[l[2]] == '.');
+        Tap(line[1]);
+        Assert.Equal('O', Board()[line[2]]);
+    }
+
+    [Fact]
+    public void HardTakesTheCentreAndCompletesItsOwnLine()
+    {
+        Begin("Hard", 1, "X");
+        Tap(0);
+        Assert.Equal('O', Board()[4]);
+        Tap(8);
+        string board = Board();
+        int own = Completing(board, 'O');
+        Tap(Enumerable.Range(0, 9).First(c => board[c] == '.' && c != own));
+        Assert.Equal("computer", Field<string>(Game, "whoIsWon"));
+        Assert.Equal('O', Board()[own]);
+    }
+
+    [Fact]
+    public void EveryLineAndTheDrawAreFound()
+    {
+        Begin("Easy", 5, "X");
+        var slits = new[] { "slitWinHorizantol", "slitWinVertical", "slitWinDiagonal_1", "slitWinDiagonal_2" };
+        var drawn = lines.Select(line =>
+        {
+            Text[] texts = Field<Text[]>(Game, "texts");
+            for (int i = 0; i < 9; i++)
+                texts[i].text = line.Contains(i) ? "X" : string.Empty;
+            Scenes.SetField(Game, "whoIsWon", null);
+            Engine.Call(Game, "CheckWinners");
+            Assert.Equal("player", Field<string>(Game, "whoIsWon"));
+            Type("wait 1.1");
+            string slit = slits.Single(s => Field<GameObject>(Game, s).activeSelf);
+            Vector3 at = Field<GameObject>(Game, slit).transform.localPosition;
+            Type("GameManagerOnePlayer.PlayAgain");
+            return slit + " " + at.x + " " + at.y;
+        }).ToList();
+        Assert.Equal(new[] { 3, 3, 1, 1 }, slits.Select(s => drawn.Count(d => d.StartsWith(s + " "))));
+        Assert.Equal(8, drawn.Distinct().Count());
+
+        Field<Text[]>(Game, "texts")[0].text = "O";
+        Scenes.SetField(Game, "counter", 9);
+        Engine.Call(Game, "CheckWinners");
+        Assert.Equal("Draw", Field<string>(Game, "whoIsWon"));
+    }
+
+    [Fact]
+    public void WinningTheLastRoundAddsScoreCoinsAndAHeart()
+    {
+        Begin("Easy", 1, "X");
+        PlayWell('X', 'O');
+        Assert.Equal("player", Field<string>(Game, "whoIsWon"));
+        Type("wait 20");
+        Assert.Equal(2, PlayerPrefs.GetInt("PlayerScore"));
+        Assert.Equal(15, PlayerPrefs.GetInt("Coins"));
+        Assert.Equal(4, PlayerPrefs.GetInt("Hearts"));
+        Assert.True(Shown<GameManagerOnePlayer>("panelShsLose"));
+        Assert.True(GameObject.Find("Theme").transform.Find("Shs_lose_Background").gameObject.activeSelf);
+        Assert.Equal("2", Text<GameManagerOnePlayer>("textTotalScore"));
+        Assert.Equal("15", Text<GameManagerOnePlayer>("textTotalCoins"));
+        Assert.Contains("s7sLoseArray[1]", Effects().played.Select(c => c.name));
+        Assert.Equal(2, Social.boards["XO_with_S7S"]);
+        Assert.Contains("[ad]\n", output.ToString());
+    }
+
+    [Fact]
+    public void LosingTheLastRoundTakesAHeartAndRePlayThenNeedsOne()
+    {
+        PlayerPrefs.SetInt("Hearts", 1);
+        Restart();
+        Type("LanguagesManagerMainMenu.ClickOnButtonLanguage");
+        Begin("Hard", 1, "O");
+        while (Field<string>(Game, "whoIsWon") == null)
+        {
+            string board = Board();
+            int theirs = Completing(board, 'X');
+            Tap(Enumerable.Range(0, 9).First(c => board[c] == '.' && c != theirs));
+        }
+        Type("wait 10");
+        Assert.Equal(0, PlayerPrefs.GetInt("Hearts"));
+        Assert.True(Shown<GameManagerOnePlayer>("panelShsWin"));
+        Assert.True(GameObject.Find("Theme").transform.Find("Shs_Win_Background").gameObject.activeSelf);
+        Assert.Contains("s7sWinArray[0]", Effects().played.Select(c => c.name));
+        Assert.Equal(1, PlayerPrefs.GetInt("adsCount"));
+
+        Type("UIOnePlayerController.RePlay");
+        Assert.StartsWith("You don't have enough hearts", Text<UIOnePlayerController>("textMessage"));
+        Assert.StartsWith("scene OnePlayer", Screen());
+        Type("UIOnePlayerController.MainMenu");
+        Assert.StartsWith("scene Menu", Screen());
+    }
+
+    [Fact]
+    public void ATieAfterTheLastRoundOffersToPlayAgain()
+    {
+        Begin("Easy", 1, "X");
+        PlayBothSides(0, 1, 2, 4, 3, 5, 7, 6, 8);
+        Assert.Equal("XOXXOOOXX", Board());
+        Assert.Equal("Draw", Field<string>(Game, "whoIsWon"));
+        Type("wait 3");
+        Assert.True(Field<Button>(Game, "buttonPLayAgainRound").gameObject.activeSelf);
+        Assert.False(Field<Button>(Game, "buttonNextRound").gameObject.activeSelf);
+        Assert.Equal(3, PlayerPrefs.GetInt("Hearts"));
+        Type("UIOnePlayerController.RePlay", "UIOnePlayerController.ChooseGamePlayMode Easy");
+        Assert.Equal("Easy", Game.GamePlayModePro);
+    }
+
+    [Fact]
+    public void ARoundWonShowsThePointsItAdds()
+    {
+        Begin("Medium", 3, "X");
+        Engine.Call(Game, "ShowScoreEveryRound");
+        Type("wait 3.5");
+        Assert.Equal("0 + 2", Text<GameManagerOnePlayer>("textCalculateScoreRound"));
+        Type("wait 1");
+        Assert.Equal(2, PlayerPrefs.GetInt("PlayerScore"));
+    }
+
+    [Fact]
+    public void ScoreAndCoinsByDifficultyAndTenCoinsEveryFiftyPoints()
+    {
+        Begin("Easy", 5, "X");
+        foreach (var rule in new[] { Tuple.Create("Easy", 5, 5), Tuple.Create("Medium", 15, 10), Tuple.Create("Hard", 25, 15), Tuple.Create("Hard", 25, 15) })
+        {
+            int score = PlayerPrefs.GetInt("PlayerScore"), coins = PlayerPrefs.GetInt("Coins");
+            Game.GamePlayModePro = rule.Item1;
+            ScoreManager.instance.CalculateScore();
+            ScoreManager.instance.AddCoins();
+            Assert.Equal(score + rule.Item2, PlayerPrefs.GetInt("PlayerScore"));
+            Assert.Equal(coins + rule.Item3 + (score < 50 && score + rule.Item2 >= 50 ? 10 : 0), PlayerPrefs.GetInt("Coins"));
+        }
+        Assert.Equal(100, PlayerPrefs.GetInt("CheckScore"));
+    }
+
+    [Fact]
+    public void WaitingFiveSecondsPlaysAnIdleLineThenTheBoardComesBack()
+    {
+        Type("LanguagesManagerMainMenu.ClickOnButtonLanguage");
+        Begin("Easy", 1, "X");
+        Type("wait 4.9");
+        Assert.True(Game.ButtonsPro.All(b => !b.interactable));
+        Type("wait 0.6");
+        AudioClip line = Effects().played.Last();
+        Assert.Contains(line, new[] { AudioManagerOnePlayer.instance.KnockKnockPro, AudioManagerOnePlayer.instance.EnglishAudioPro[12] });
+        Type("wait 1");
+        Assert.True(Game.ButtonsPro.All(b => b.interactable));
+    }
+
+    [Fact]
+    public void QuittingTheGameKeepsTheTimeForTheHearts()
+    {
+        Restart(minutesAway: 30);
+        Type("UIMainMenu.StartOnePlayer", "quit");
+        Assert.True(DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("CurrentTime")) < TimeSpan.FromMinutes(1));
+    }
+}
