@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    private static readonly Type[] waitingRoom = { typeof(LanguageWaitingRoom), typeof(AudioManagerWaitingNetworking) };
+    private static readonly Type[] waitingRoom = { typeof(LanguageWaitingRoom), typeof(AudioManagerWaitingNetworking), typeof(WaitingRoom) };
 
     public static readonly KeyValuePair<string, Type[]>[] Table =
     {

@@ -343,7 +343,7 @@ namespace UnityEngine
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy
         {
-            get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
+            get { return active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
         public void SetActive(bool value)
