@@ -252,7 +252,7 @@ public class OnlineTests : Play
         StartGame();
         Assert.Equal(8, PlayerPrefs.GetInt("Coins"));
         Type("GameManager.LeaveGame", "wait 0.3");
-        Assert.Equal("ImLeavingRPC ", PhotonNetwork.Sent.Last());
+        Assert.Equal("ImLeavingRPC", PhotonNetwork.Sent.Last());
         Assert.StartsWith("scene MainNetwork", Screen());
         Assert.False(Shown<NetworkManager>("panelImLeaving"));
 

@@ -51,7 +51,7 @@ public class PhotonView : MonoBehaviour
     {
         bool here = target == PhotonTargets.All || (target == PhotonTargets.MasterClient && PhotonNetwork.isMasterClient);
         if (target != PhotonTargets.All && !here || target == PhotonTargets.All && PhotonNetwork.room != null && PhotonNetwork.room.playerCount > 1)
-            PhotonNetwork.Sent.Add(methodName + " " + string.Join(" ", parameters));
+            PhotonNetwork.Sent.Add(string.Join(" ", new object[] { methodName }.Concat(parameters)));
         if (here)
             Run(methodName, parameters);
     }
