@@ -149,6 +149,9 @@ public class OnePlayerTests : Play
         Begin("Easy", 1, "X");
         PlayWell('X', 'O');
         Assert.Equal("player", Field<string>(Game, "whoIsWon"));
+        Type("wait 0.5");
+        Assert.True(Shown<GameManagerOnePlayer>("panelRoundScore"));
+        Assert.Equal("1" + ArabicSupport.ArabicFixer.Fix("انت = "), Text<GameManagerOnePlayer>("textRoundPlayer"));
         Type("wait 20");
         Assert.Equal(2, PlayerPrefs.GetInt("PlayerScore"));
         Assert.Equal(15, PlayerPrefs.GetInt("Coins"));

@@ -398,11 +398,11 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
-        public Transform parent { get; private set; }
+        internal Transform parent { get; private set; }
 
         public void SetParent(Transform newParent)
         {
@@ -414,11 +414,6 @@ namespace UnityEngine
         public Transform Find(string name)
         {
             return children.FirstOrDefault(c => c.name == name);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.GetEnumerator();
         }
     }
 
