@@ -10,7 +10,7 @@ public class OnePlayerTests : Play
 
     private static string Board()
     {
-        return string.Concat(Field<Text[]>(Game, "texts").Select(t => t.text == string.Empty ? "." : t.text));
+        return Board(Game, "texts");
     }
 
     private void Begin(string mode, int rounds, string character)

@@ -29,7 +29,7 @@ public class OnlineTests : Play
 
     private static string Board()
     {
-        return string.Concat(Field<Text[]>(Game, "text").Select(t => t.text == string.Empty ? "." : t.text));
+        return Board(Game, "text");
     }
 
     /// <summary>Moves in turn from the master's side: this client's taps and the other player's RPCs.</summary>

@@ -76,6 +76,12 @@ public abstract class Play : IDisposable
         return Field<GameObject>(Live<TComponent>(), field).activeInHierarchy;
     }
 
+    /// <summary>The board's nine texts in a row, "." for an empty cell.</summary>
+    protected static string Board(Component game, string texts)
+    {
+        return string.Concat(Field<UnityEngine.UI.Text[]>(game, texts).Select(t => t.text == string.Empty ? "." : t.text));
+    }
+
     protected string Screen()
     {
         return Host.Show();

@@ -97,19 +97,14 @@ namespace UnityEngine
             if (HasQuit)
                 return;
             frame++;
-            foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (!mb.started && mb.isActiveAndEnabled)
-                {
-                    mb.started = true;
-                    Call(mb, "Start");
-                }
+            StartAll(behaviours.ToArray());
             foreach (var item in later.Where(l => l.Key <= frame).ToArray())
             {
                 later.Remove(item);
                 Try(item.Value);
             }
             foreach (MonoBehaviour mb in behaviours.ToArray())
-                if (mb.started && mb.isActiveAndEnabled && !mb.gameObject.destroyed)
+                if (mb.started && mb.isActiveAndEnabled)
                     Call(mb, "Update");
             foreach (Routine routine in routines.Where(r => r.frameMin <= frame && r.due <= Time + 1e-6).ToArray())
                 if (routines.Contains(routine))
@@ -168,7 +163,12 @@ namespace UnityEngine
             MonoBehaviour[] loaded = behaviours.Skip(first).ToArray();
             foreach (MonoBehaviour mb in loaded)
                 Awake(mb);
-            foreach (MonoBehaviour mb in loaded)
+            StartAll(loaded);
+        }
+
+        private static void StartAll(MonoBehaviour[] candidates)
+        {
+            foreach (MonoBehaviour mb in candidates)
                 if (!mb.started && mb.isActiveAndEnabled)
                 {
                     mb.started = true;
