@@ -1,7 +1,8 @@
 // The console host: it starts the Menu scene and reads typed commands, one a line, running a frame of the player
-// loop after each. `Component.Method args` taps a public method of the live component (or calls a static method
-// and prints what it returns), `wait SECONDS` runs the loop that long, `key Escape` presses a key for a frame,
-// `show` prints the scene, the panels shown and the texts on screen, `quit` quits.
+// loop after each. `Component.Method args` taps a public method that the live game component's class declares, as
+// the player can (see boards; never IAPManager.AddCoins), or calls a static method and prints what it returns;
+// `wait SECONDS` runs the loop that long, `key Escape` presses a key for a frame, `show` prints the scene, the
+// panels shown and the texts on screen, `quit` quits.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,6 +16,9 @@ using UnityEngine.UI;
 
 public static class Host
 {
+    /// <summary>The board taps: each taps cell i, buttons[i] of the same component, only while Unity would let it be clicked.</summary>
+    private static readonly string[] boards = { "GameManagerOnePlayer.Buttons", "GameManagerTwoPlayer.Buttons", "GameManager.OnclickButton" };
+
     public static void Start(int seed)
     {
         Engine.Reset(seed);
@@ -104,10 +108,15 @@ public static class Host
             return;
         }
         string name = target.Substring(dot + 1);
-        object live = Engine.Live<Component>().LastOrDefault(c => type.IsInstanceOfType(c));
+        if (type == typeof(IAPManager) && name == "AddCoins")
+        {
+            Engine.Out.WriteLine("IAPManager.AddCoins cannot be tapped: the store pays it out after a paid purchase");
+            return;
+        }
+        object live = type.Assembly == typeof(UIMainMenu).Assembly ? Engine.Live<Component>().LastOrDefault(c => type.IsInstanceOfType(c)) : null;
         List<string> words = Words(rest);
-        MethodInfo method = type.GetMethods(BindingFlags.Public | (live != null ? BindingFlags.Instance : BindingFlags.Static))
-            .Where(m => m.Name == name)
+        MethodInfo method = type.GetMethods(BindingFlags.Public | (live != null ? BindingFlags.Instance | BindingFlags.DeclaredOnly : BindingFlags.Static))
+            .Where(m => m.Name == name && !m.IsSpecialName)
             .OrderBy(m => Math.Abs(m.GetParameters().Length - words.Count))
             .FirstOrDefault();
         if (method == null)
@@ -125,10 +134,21 @@ public static class Host
             Engine.Out.WriteLine("cannot read '" + rest + "' as the arguments of " + name + ": " + e.Message);
             return;
         }
+        if (boards.Contains(type.Name + "." + name) && !Tappable(live, (int)args[0]))
+        {
+            Engine.Out.WriteLine("cell " + args[0] + " cannot be tapped now");
+            return;
+        }
         object result = null;
         Engine.Try(() => result = method.Invoke(live, args));
         if (live == null && method.ReturnType != typeof(void))
             Engine.Out.WriteLine(Print(result));
+    }
+
+    private static bool Tappable(object board, int index)
+    {
+        var cells = (Button[])board.GetType().GetField("buttons", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(board);
+        return index >= 0 && index < cells.Length && cells[index].isActiveAndEnabled && cells[index].interactable;
     }
 
     private static object[] Arguments(ParameterInfo[] parameters, List<string> words)

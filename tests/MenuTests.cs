@@ -171,6 +171,15 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void NoTapPaysOutCoinsWithoutAPurchase()
+    {
+        Type("IAPManager.AddCoins", "IAPManager.Invoke AddCoins 0", "ScoreManager.set_ScoreOfCoinsPro 99999", "wait 1");
+        Assert.Equal(10, PlayerPrefs.GetInt("Coins"));
+        Assert.Equal(10, ScoreManager.instance.ScoreOfCoinsPro);
+        Assert.StartsWith("IAPManager.AddCoins cannot be tapped", output.ToString());
+    }
+
+    [Fact]
     public void InfoShowsTheSheetOfTheLanguage()
     {
         Type("Information.OnOpenInfo");

@@ -21,7 +21,7 @@ public class OnePlayerTests : Play
 
     private void Tap(int cell)
     {
-        Type("GameManagerOnePlayer.Buttons " + cell, "wait 1.5");
+        Type("GameManagerOnePlayer.Buttons " + cell, "wait 2.5");
     }
 
     private static int Completing(string board, char mark)
@@ -45,13 +45,6 @@ public class OnePlayerTests : Play
                 cell = new[] { 4, 0, 2, 6, 8, 1, 3, 5, 7 }.First(c => board[c] == '.');
             Tap(cell);
         }
-    }
-
-    /// <summary>Taps the player's and S7S's cells in turn, before S7S's second of thought runs out.</summary>
-    private void PlayBothSides(params int[] cells)
-    {
-        foreach (int cell in cells)
-            Type("GameManagerOnePlayer.Buttons " + cell);
     }
 
     private AudioSource Effects()
@@ -195,9 +188,8 @@ public class OnePlayerTests : Play
     [Fact]
     public void ATieAfterTheLastRoundOffersToPlayAgain()
     {
-        Begin("Easy", 1, "X");
-        PlayBothSides(0, 1, 2, 4, 3, 5, 7, 6, 8);
-        Assert.Equal("XOXXOOOXX", Board());
+        Begin("Hard", 1, "X");
+        PlayWell('X', 'O');
         Assert.Equal("Draw", Field<string>(Game, "whoIsWon"));
         Type("wait 3");
         Assert.True(Field<Button>(Game, "buttonPLayAgainRound").gameObject.activeSelf);

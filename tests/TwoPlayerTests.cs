@@ -38,6 +38,17 @@ public class TwoPlayerTests : Play
     }
 
     [Fact]
+    public void ATakenCellOrAFinishedRoundCannotBeTapped()
+    {
+        Begin(3);
+        Taps(4, 4, 0, 3, 1, 5, 8);
+        Assert.Equal("O", Field<Text[]>(Game, "texts")[0].text);
+        Assert.Equal("Score = 1", Text<GameManagerTwoPlayer>("textplayerOneScore"));
+        Assert.Equal(string.Empty, Field<Text[]>(Game, "texts")[8].text);
+        Assert.Equal("cell 4 cannot be tapped now\ncell 8 cannot be tapped now\n", output.ToString());
+    }
+
+    [Fact]
     public void EveryLineEndsTheRoundForItsPlayer()
     {
         Begin(1);
