@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using ArabicSupport;
 using UnityEngine;
@@ -61,6 +62,19 @@ public class MenuTests : Play
     }
 
     [Fact]
+    public void AnOlderSaveGetsItsGiftOfCoinsAndHeartsOnceAndKeepsIt()
+    {
+        Type("quit");
+        File.WriteAllLines(Environment.GetEnvironmentVariable("PLAYERPREFS"), new[] { "Coins\t10", "Hearts\t3", "CurrentTime\t" + DateTime.Now });
+        Host.Start(1);
+        Assert.Equal(35, ScoreManager.instance.ScoreOfCoinsPro);
+        Assert.Equal(8, ScoreManager.instance.ScoreOfHeartsPro);
+        Restart();
+        Assert.Equal(35, ScoreManager.instance.ScoreOfCoinsPro);
+        Assert.Equal(8, ScoreManager.instance.ScoreOfHeartsPro);
+    }
+
+    [Fact]
     public void MenuGivesAHeartEveryTenMinutes()
     {
         Type("wait 599");
@@ -118,6 +132,7 @@ public class MenuTests : Play
         Type("Shop.BuyTheme 0", "wait 1");
         Assert.Equal(4, PlayerPrefs.GetInt("Hearts"));
         Assert.Equal(5, PlayerPrefs.GetInt("Coins"));
+        Assert.Equal("5", Text<Shop>("textScoreOfCoins"));
         Assert.Equal("4", Text<Shop>("textScoreOfHearts"));
         Assert.Equal(2, Field<AudioSource>(AudioManagerMainMenu.instance, "sourceSoundEffect").played.Count);
 

@@ -207,6 +207,7 @@ public class Shop : MonoBehaviour
             AudioManagerMainMenu.instance.SourceSoundEffectPro.PlayOneShot( AudioManagerMainMenu.instance.CoinsAudioPro );
             yield return new WaitForSeconds(0);
         }
+        textScoreOfCoins.text = ScoreManager.instance.ScoreOfCoinsPro.ToString();
     }
     private bool CheckIfBoughtTheme(string nameTheme)
     {

@@ -68,6 +68,7 @@ public class ScoreManager : MonoBehaviour
         {
 
             scoreOfCoins = (PlayerPrefs.GetInt("Coins") + 25);
+            PlayerPrefs.SetInt("Coins", scoreOfCoins);
 
             PlayerPrefs.SetInt("FreeCoins", 0);
 
@@ -89,6 +90,7 @@ public class ScoreManager : MonoBehaviour
             PlayerPrefs.SetInt("FreeHearts", 0);
 
             scoreOfHearts = (PlayerPrefs.GetInt("Hearts") + 5);
+            PlayerPrefs.SetInt("Hearts", scoreOfHearts);
 
             Debug.Log("Add 5 hearts");
 
