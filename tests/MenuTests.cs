@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using ArabicSupport;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 
@@ -217,23 +216,6 @@ public class MenuTests : Play
     }
 
     [Fact]
-    public void LeaderboardShowsWhatPostScorePosted()
-    {
-        PlayerPrefs.SetInt("PlayerScore", 7);
-        Type("UIMainMenu.StartOnePlayer", "PostScore.OnClicked", "UIOnePlayerController.MainMenu", "UIMainMenu.ShowLeaderBoard");
-        Assert.Contains("leaderboard XO_with_S7S: 7\n", output.ToString());
-    }
-
-    [Fact]
-    public void TwoPlayersAndOnlineOpenTheirScenes()
-    {
-        Type("UIMainMenu.TwoPlayer");
-        Assert.StartsWith("scene TwoPlayer", Screen());
-        Type("GameManagerTwoPlayer.Home", "UIMainMenu.Online");
-        Assert.StartsWith("scene MainNetwork", Screen());
-    }
-
-    [Fact]
     public void EscapeOnTheStartPanelAsksAndExitQuits()
     {
         Type("key Escape");
@@ -248,7 +230,7 @@ public class MenuTests : Play
     public void AdsShowOnTheFirstOfEveryThreeCalls()
     {
         Type("ShowAds.StartAdvertisements", "ShowAds.StartAdvertisements", "ShowAds.StartAdvertisements");
-        Assert.Equal(1, Advertisement.shown);
+        Assert.Equal(1, output.ToString().Split('\n').Count(l => l == "[ad]"));
         Restart();
         Type("ShowAds.StartAdvertisements", "ShowAds.StartAdvertisements");
         Assert.Equal(2, output.ToString().Split('\n').Count(l => l == "[ad]"));

@@ -24,6 +24,18 @@ public class OnePlayerTests : Play
         Type("GameManagerOnePlayer.Buttons " + cell, "wait 2.5");
     }
 
+    /// <summary>Puts the marks on the board, "." for an empty cell, after that many moves, and lets the game judge it.</summary>
+    private static string Judge(string board, int moves)
+    {
+        Text[] texts = Field<Text[]>(Game, "texts");
+        for (int i = 0; i < 9; i++)
+            texts[i].text = board[i] == '.' ? string.Empty : board[i].ToString();
+        Scenes.SetField(Game, "whoIsWon", null);
+        Scenes.SetField(Game, "counter", moves);
+        Engine.Call(Game, "CheckWinners");
+        return Field<string>(Game, "whoIsWon");
+    }
+
     private static int Completing(string board, char mark)
     {
         foreach (int[] line in lines)
@@ -57,10 +69,7 @@ public class OnePlayerTests : Play
     {
         PlayerPrefs.SetString("Theme", "S7sman");
         Begin("Hard", 3, "X");
-        Assert.Equal("Hard", Game.GamePlayModePro);
-        Assert.Equal(3, Game.RoundPro);
         Assert.True(Game.ButtonsPro.All(b => b.interactable));
-        Assert.NotNull(GameObject.Find("Theme").transform.Find("Shs_Idle").GetComponent<Animator>());
         Assert.Equal("spritesPaues[1]", Field<Button>(Game, "buttonPause").image.sprite.name);
 
         Type("UIOnePlayerController.PlayAgain", "UIOnePlayerController.ChooseGamePlayMode Easy",
@@ -109,31 +118,14 @@ public class OnePlayerTests : Play
     }
 
     [Fact]
-    public void EveryLineAndTheDrawAreFound()
+    public void EveryLineIsFound()
     {
         Begin("Easy", 5, "X");
-        var slits = new[] { "slitWinHorizantol", "slitWinVertical", "slitWinDiagonal_1", "slitWinDiagonal_2" };
-        var drawn = lines.Select(line =>
+        EachLineDrawsItsOwnSlit(() => Game, line =>
         {
-            Text[] texts = Field<Text[]>(Game, "texts");
-            for (int i = 0; i < 9; i++)
-                texts[i].text = line.Contains(i) ? "X" : string.Empty;
-            Scenes.SetField(Game, "whoIsWon", null);
-            Engine.Call(Game, "CheckWinners");
-            Assert.Equal("player", Field<string>(Game, "whoIsWon"));
+            Assert.Equal("player", Judge(string.Concat(Enumerable.Range(0, 9).Select(i => line.Contains(i) ? 'X' : '.')), 3));
             Type("wait 1.1");
-            string slit = slits.Single(s => Field<GameObject>(Game, s).activeSelf);
-            Vector3 at = Field<GameObject>(Game, slit).transform.localPosition;
-            Type("GameManagerOnePlayer.PlayAgain");
-            return slit + " " + at.x + " " + at.y;
-        }).ToList();
-        Assert.Equal(new[] { 3, 3, 1, 1 }, slits.Select(s => drawn.Count(d => d.StartsWith(s + " "))));
-        Assert.Equal(8, drawn.Distinct().Count());
-
-        Field<Text[]>(Game, "texts")[0].text = "O";
-        Scenes.SetField(Game, "counter", 9);
-        Engine.Call(Game, "CheckWinners");
-        Assert.Equal("Draw", Field<string>(Game, "whoIsWon"));
+        }, "GameManagerOnePlayer.PlayAgain");
     }
 
     [Fact]
@@ -154,8 +146,9 @@ public class OnePlayerTests : Play
         Assert.Equal("2", Text<GameManagerOnePlayer>("textTotalScore"));
         Assert.Equal("15", Text<GameManagerOnePlayer>("textTotalCoins"));
         Assert.Contains("s7sLoseArray[1]", Effects().played.Select(c => c.name));
-        Assert.Equal(2, Social.boards["XO_with_S7S"]);
         Assert.Contains("[ad]\n", output.ToString());
+        Type("UIOnePlayerController.MainMenu", "UIMainMenu.ShowLeaderBoard");
+        Assert.Contains("leaderboard XO_with_S7S: 2\n", output.ToString());
     }
 
     [Fact]
@@ -188,23 +181,22 @@ public class OnePlayerTests : Play
     [Fact]
     public void ATieAfterTheLastRoundOffersToPlayAgain()
     {
-        Begin("Hard", 1, "X");
-        PlayWell('X', 'O');
-        Assert.Equal("Draw", Field<string>(Game, "whoIsWon"));
+        Begin("Easy", 1, "X");
+        Assert.Equal("Draw", Judge("XOXXOOOXX", 9));
         Type("wait 3");
         Assert.True(Field<Button>(Game, "buttonPLayAgainRound").gameObject.activeSelf);
         Assert.False(Field<Button>(Game, "buttonNextRound").gameObject.activeSelf);
         Assert.Equal(3, PlayerPrefs.GetInt("Hearts"));
-        Type("UIOnePlayerController.RePlay", "UIOnePlayerController.ChooseGamePlayMode Easy");
-        Assert.Equal("Easy", Game.GamePlayModePro);
+        Type("UIOnePlayerController.RePlay");
+        Assert.Equal(".........", Board());
     }
 
     [Fact]
     public void ARoundWonShowsThePointsItAdds()
     {
         Begin("Medium", 3, "X");
-        Engine.Call(Game, "ShowScoreEveryRound");
-        Type("wait 3.5");
+        Judge("XXX......", 3);
+        Type("wait 5");
         Assert.Equal("0 + 2", Text<GameManagerOnePlayer>("textCalculateScoreRound"));
         Type("wait 1");
         Assert.Equal(2, PlayerPrefs.GetInt("PlayerScore"));

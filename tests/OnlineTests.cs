@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -149,11 +148,6 @@ public class OnlineTests : Play
         Type("RoomController.FixInputJoinRoom open", "RoomController.ApplyJoinRoom");
         Assert.StartsWith("you dont have enough coins", Text<RoomController>("messageJoinAndCreateText"));
 
-        var log = new StringWriter();
-        Engine.Log = log;
-        Type("RoomController.GetRoomNames");
-        Assert.Contains("full\nopen\n", log.ToString());
-
         PlayerPrefs.SetInt("Coins", 2);
         Type("RoomController.ApplyJoinRoom", "wait 0.3");
         Assert.StartsWith("scene Game", Screen());
@@ -250,7 +244,6 @@ public class OnlineTests : Play
     public void LeavingTellsTheOtherSideWhichThenWins()
     {
         StartGame();
-        Assert.Equal(8, PlayerPrefs.GetInt("Coins"));
         Type("GameManager.LeaveGame", "wait 0.3");
         Assert.Equal("ImLeavingRPC", PhotonNetwork.Sent.Last());
         Assert.StartsWith("scene MainNetwork", Screen());

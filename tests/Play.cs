@@ -82,6 +82,22 @@ public abstract class Play : IDisposable
         return string.Concat(Field<UnityEngine.UI.Text[]>(game, texts).Select(t => t.text == string.Empty ? "." : t.text));
     }
 
+    /// <summary>Wins each line in turn, then replays: every line draws its own slit, three rows, three columns, two diagonals.</summary>
+    protected void EachLineDrawsItsOwnSlit(Func<Component> game, Action<int[]> win, params string[] replay)
+    {
+        var slits = new[] { "slitWinHorizantol", "slitWinVertical", "slitWinDiagonal_1", "slitWinDiagonal_2" };
+        var drawn = lines.Select(line =>
+        {
+            win(line);
+            string slit = slits.Single(s => Field<GameObject>(game(), s).activeInHierarchy);
+            Vector3 at = Field<GameObject>(game(), slit).transform.localPosition;
+            Type(replay);
+            return slit + " " + at.x + " " + at.y;
+        }).ToList();
+        Assert.Equal(new[] { 3, 3, 1, 1 }, slits.Select(s => drawn.Count(d => d.StartsWith(s + " "))));
+        Assert.Equal(8, drawn.Distinct().Count());
+    }
+
     protected string Screen()
     {
         return Host.Show();

@@ -52,20 +52,13 @@ public class TwoPlayerTests : Play
     public void EveryLineEndsTheRoundForItsPlayer()
     {
         Begin(1);
-        var slits = new[] { "slitWinHorizantol", "slitWinVertical", "slitWinDiagonal_1", "slitWinDiagonal_2" };
-        var drawn = lines.Select(line =>
+        EachLineDrawsItsOwnSlit(() => Game, line =>
         {
             int[] others = Enumerable.Range(0, 9).Except(line).ToArray();
             Taps(line[0], others[0], line[1], others[1], line[2]);
             Assert.Equal("Player 1 Won", Text<GameManagerTwoPlayer>("textRoundWin"));
             Assert.Equal("Score = 1", Text<GameManagerTwoPlayer>("textplayerOneScore"));
-            string slit = slits.Single(s => Shown<GameManagerTwoPlayer>(s));
-            Vector3 at = Field<GameObject>(Game, slit).transform.localPosition;
-            Type("GameManagerTwoPlayer.Replay", "GameManagerTwoPlayer.Round 1", "wait 2.5");
-            return slit + " " + at.x + " " + at.y;
-        }).ToList();
-        Assert.Equal(new[] { 3, 3, 1, 1 }, slits.Select(s => drawn.Count(d => d.StartsWith(s + " "))));
-        Assert.Equal(8, drawn.Distinct().Count());
+        }, "GameManagerTwoPlayer.Replay", "GameManagerTwoPlayer.Round 1", "wait 2.5");
     }
 
     [Fact]

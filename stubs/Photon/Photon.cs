@@ -7,9 +7,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public enum PhotonTargets { All, Others, MasterClient }
+public enum PhotonTargets { All, Others }
 
-public enum DisconnectCause { DisconnectByServerUserLimit }
+public enum DisconnectCause { }
 
 public class PunRPC : Attribute
 {
@@ -49,10 +49,9 @@ public class PhotonView : MonoBehaviour
 {
     public void RPC(string methodName, PhotonTargets target, params object[] parameters)
     {
-        bool here = target == PhotonTargets.All || (target == PhotonTargets.MasterClient && PhotonNetwork.isMasterClient);
-        if (target != PhotonTargets.All && !here || target == PhotonTargets.All && PhotonNetwork.room != null && PhotonNetwork.room.playerCount > 1)
+        if (target == PhotonTargets.Others || PhotonNetwork.room != null && PhotonNetwork.room.playerCount > 1)
             PhotonNetwork.Sent.Add(string.Join(" ", new object[] { methodName }.Concat(parameters)));
-        if (here)
+        if (target == PhotonTargets.All)
             Run(methodName, parameters);
     }
 
@@ -116,8 +115,8 @@ public static class PhotonNetwork
 
     public static void Disconnect()
     {
-        if (room != null)
-            room.players--;
+        if (room != null && --room.players == 0)
+            rooms.Remove(room);
         room = null;
         connected = false;
         Callback(1, "OnDisconnectedFromPhoton");
@@ -141,10 +140,7 @@ public static class PhotonNetwork
     public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
     {
         if (!connected || room != null || roomName != null && Named(roomName) != null)
-        {
-            Callback(1, "OnPhotonCreateRoomFailed", new object[] { 32766, "A game with this name exists already" });
             return false;
-        }
         room = new Room
         {
             roomName = roomName ?? "room" + ++roomsMade,
@@ -154,7 +150,6 @@ public static class PhotonNetwork
             selfIsMaster = true
         };
         rooms.Add(room);
-        Callback(1, "OnCreatedRoom");
         Callback(1, "OnJoinedRoom");
         return true;
     }
@@ -171,10 +166,7 @@ public static class PhotonNetwork
     {
         RoomInfo found = Named(roomName);
         if (!connected || room != null || found == null || found.players >= found.max)
-        {
-            Callback(1, "OnPhotonJoinRoomFailed", new object[] { 32758, "Game does not exist or is full" });
             return false;
-        }
         return Join(found);
     }
 
@@ -213,15 +205,6 @@ public static class PhotonNetwork
     public static void OtherPlayerJoins()
     {
         room.players++;
-        Callback(1, "OnPhotonPlayerConnected");
-    }
-
-    /// <summary>The other player leaves this client's room; this client becomes its master.</summary>
-    public static void OtherPlayerLeaves()
-    {
-        room.players--;
-        room.selfIsMaster = true;
-        Callback(1, "OnPhotonPlayerDisconnected");
     }
 
     /// <summary>An RPC of the other player's arrives: it runs on each live PhotonView that has the method.</summary>

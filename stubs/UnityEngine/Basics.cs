@@ -69,12 +69,6 @@ namespace UnityEngine
         {
             Set(key, value);
         }
-
-        public static void DeleteAll()
-        {
-            Values.Clear();
-            File.Delete(path);
-        }
     }
 
     public static class Debug
@@ -138,20 +132,16 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        internal static bool indicator;
-
         public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style)
         {
         }
 
         public static void StartActivityIndicator()
         {
-            indicator = true;
         }
 
         public static void StopActivityIndicator()
         {
-            indicator = false;
         }
     }
 
@@ -214,39 +204,23 @@ namespace UnityEngine
             played.Add(clip);
         }
 
-        internal bool stopped;
-
         public void Stop()
         {
-            stopped = true;
         }
     }
 
     public class Animator : Behaviour
     {
-        internal Dictionary<string, object> values = new Dictionary<string, object>();
-        internal string state;
-
         public void SetBool(string name, bool value)
         {
-            values[name] = value;
         }
 
         public void SetInteger(string name, int id)
         {
-            values[name] = id;
         }
 
         public void Play(string stateName)
         {
-            state = stateName;
-        }
-
-        internal override Component Copy()
-        {
-            var copy = (Animator)base.Copy();
-            copy.values = new Dictionary<string, object>(values);
-            return copy;
         }
     }
 

@@ -225,10 +225,7 @@ namespace UnityEngine
                     value = Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture);
                 values[i] = value ?? (type.IsValueType ? Activator.CreateInstance(type) : null);
             }
-            object result = null;
-            Try(() => result = method.Invoke(target, values));
-            if (result is IEnumerator routine && target is MonoBehaviour owner)
-                owner.StartCoroutine(routine);
+            Try(() => method.Invoke(target, values));
             return true;
         }
 

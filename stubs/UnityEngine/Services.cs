@@ -10,11 +10,10 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         internal static bool initialized;
-        internal static int shown;
 
         static Advertisement()
         {
-            Engine.ResetHook += () => { initialized = false; shown = 0; };
+            Engine.ResetHook += () => initialized = false;
         }
 
         public static void Initialize(string gameId)
@@ -29,7 +28,6 @@ namespace UnityEngine.Advertisements
 
         public static void Show()
         {
-            shown++;
             Engine.Out.WriteLine("[ad]");
         }
     }
@@ -38,8 +36,8 @@ namespace UnityEngine.Advertisements
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable }
-    public enum InitializationFailureReason { PurchasingUnavailable }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum InitializationFailureReason { }
+    public enum PurchaseProcessingResult { Complete }
     public enum PurchaseFailureReason { PaymentDeclined }
 
     public interface IStoreListener

@@ -35,7 +35,6 @@ namespace UnityEngine.SceneManagement
 {
     public struct Scene
     {
-        public string name { get { return Engine.SceneName; } }
         public int buildIndex { get { return Engine.sceneIndex; } }
     }
 

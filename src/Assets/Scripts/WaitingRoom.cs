@@ -3,13 +3,6 @@ using UnityEngine.SceneManagement;
 
 public class WaitingRoom : MonoBehaviour
 {
-    public static WaitingRoom instance;
-
-    void Awake()
-    {
-        instance = this;
-    }
-
     void Start()
     {
         //////////////////quick match: not in a room yet
