@@ -30,8 +30,7 @@ public class TwoPlayerTests : Play
         Assert.True(Field<Image>(Game, "imagePlayerOneGreen").gameObject.activeSelf);
 
         Type("GameManagerTwoPlayer.Buttons 4", "GameManagerTwoPlayer.Buttons 0");
-        Text[] texts = Field<Text[]>(Game, "texts");
-        Assert.Equal(new[] { "O", "X" }, new[] { texts[0].text, texts[4].text });
+        Assert.Equal("O...X....", Board(Game, "texts"));
         Assert.False(Field<Button[]>(Game, "buttons")[4].gameObject.activeSelf);
         Assert.True(Field<Image>(Game, "imagePlayerOneGreen").gameObject.activeSelf);
         Assert.Equal(2, Field<AudioSource>(AudioManagerTwoPlayer.instance, "sourceSoundEffect").played.Count);
@@ -42,9 +41,8 @@ public class TwoPlayerTests : Play
     {
         Begin(3);
         Taps(4, 4, 0, 3, 1, 5, 8);
-        Assert.Equal("O", Field<Text[]>(Game, "texts")[0].text);
+        Assert.Equal("OO.XXX...", Board(Game, "texts"));
         Assert.Equal("Score = 1", Text<GameManagerTwoPlayer>("textplayerOneScore"));
-        Assert.Equal(string.Empty, Field<Text[]>(Game, "texts")[8].text);
         Assert.Equal("cell 4 cannot be tapped now\ncell 8 cannot be tapped now\n", output.ToString());
     }
 
@@ -93,7 +91,7 @@ public class TwoPlayerTests : Play
         Assert.Equal("spritesBoardArray[1]", Field<SpriteRenderer>(Live<ThemeManagerTwoPlayer>(), "spriteBoard").sprite.name);
         Assert.Equal("spritesHomeArray[1]", Field<Button>(Live<ThemeManagerTwoPlayer>(), "buttonHome").image.sprite.name);
         Type("GameManagerTwoPlayer.Buttons 0", "GameManagerTwoPlayer.Replay");
-        Assert.Equal(string.Empty, Field<Text[]>(Game, "texts")[0].text);
+        Assert.Equal(".........", Board(Game, "texts"));
         Assert.StartsWith("scene TwoPlayer", Screen());
         Type("GameManagerTwoPlayer.Home");
         Assert.StartsWith("scene Menu", Screen());

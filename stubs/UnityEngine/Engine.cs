@@ -308,7 +308,7 @@ namespace UnityEngine
                 copy.transform.SetParent(parent);
             foreach (Component component in original.components)
                 if (!(component is Transform))
-                    copy.Attach(component.Copy());
+                    copy.Attach((Component)component.MemberwiseClone());
             foreach (Transform child in original.transform.children)
                 Copy(child.gameObject, copy.transform);
             return copy;
@@ -387,11 +387,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return owner.GetComponent<T>();
-        }
-
-        internal virtual Component Copy()
-        {
-            return (Component)MemberwiseClone();
         }
     }
 
