@@ -160,6 +160,8 @@ public static class Host
             bool last = i == parameters.Length - 1;
             if (last && parameters[i].IsDefined(typeof(ParamArrayAttribute)))
                 args[i] = words.Skip(i).Cast<object>().ToArray();
+            else if (i >= words.Count && parameters[i].IsOptional)
+                args[i] = parameters[i].DefaultValue;
             else if (i >= words.Count)
                 throw new FormatException(parameters.Length + " wanted");
             else

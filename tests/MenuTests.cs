@@ -108,6 +108,14 @@ public class MenuTests : Play
         Type("quit");
         Assert.True(Engine.HasQuit);
         Assert.True(DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("CurrentTime")) < TimeSpan.FromMinutes(1));
+
+        PlayerPrefs.SetInt("Hearts", 8);
+        foreach (string menuOrOnePlayer in new[] { "show", "UIMainMenu.StartOnePlayer" })
+        {
+            Restart(minutesAway: 70);
+            Type(menuOrOnePlayer, "quit");
+            Assert.True(DateTime.Now - DateTime.Parse(PlayerPrefs.GetString("CurrentTime")) < TimeSpan.FromMinutes(1));
+        }
     }
 
     [Fact]

@@ -115,7 +115,11 @@ public class OnlineTests : Play
     public void CreateRefusesEmptyAndTakenNamesAndTooFewCoinsThenWaitsForTheOtherPlayer()
     {
         PhotonNetwork.OtherPlayerCreatesRoom("abc", 1);
+        PhotonNetwork.OtherPlayerCreatesRoom("hidden", 1, visible: false);
         Online();
+        Type("RoomController.FixInputCreateRoom hidden", "RoomController.ApplyCreateRoom", "wait 1");
+        Assert.False(Shown<RoomController>("panelWaitingForCreateRoom"));
+        Assert.Equal(string.Empty, Text<RoomController>("waitingPlayerText"));
         Type("RoomController.ApplyCreateRoom");
         Assert.False(Shown<RoomController>("panelMessageJoinAndCreate"));
         Type("RoomController.FixInputCreateRoom abc", "RoomController.ApplyCreateRoom");
@@ -226,7 +230,8 @@ public class OnlineTests : Play
         Assert.Equal("Player wait ( 0 ) ", Text<GameManager>("timerPlayAgainText"));
         Type("wait 1");
         Assert.Equal(".........", Board());
-        Assert.Equal("Master : 0", Text<GameManager>("masterScoreText"));
+        Assert.Equal("round : 1", Text<GameManager>("roundCounterText"));
+        Assert.Equal("my score : 0", Text<GameManager>("masterScoreText"));
         Assert.Equal("Play", Text<GameManager>("roleText"));
 
         Moves(true, 0, 3, 1, 4, 2);
@@ -244,6 +249,10 @@ public class OnlineTests : Play
     public void LeavingTellsTheOtherSideWhichThenWins()
     {
         StartGame();
+        Engine.Call(Game, "OnApplicationPause", false);
+        Type("wait 0.3");
+        Assert.StartsWith("scene Game", Screen());
+        Assert.Empty(PhotonNetwork.Sent);
         Type("GameManager.LeaveGame", "wait 0.3");
         Assert.Equal("ImLeavingRPC", PhotonNetwork.Sent.Last());
         Assert.StartsWith("scene MainNetwork", Screen());

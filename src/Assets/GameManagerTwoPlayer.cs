@@ -387,7 +387,7 @@ public class GameManagerTwoPlayer : MonoBehaviour
         }
         else
         {
-            textplayerOneScore.font = LanguagesManagerTwoPlayer.instance.FontEnglish;
+            textplayerOneScore.font = LanguagesManagerTwoPlayer.instance.FontArabic;
             textplayerOneScore.text = playerOneScore.ToString() + ArabicSupport.ArabicFixer.Fix("النقاط = ");
         }
 
@@ -405,7 +405,7 @@ public class GameManagerTwoPlayer : MonoBehaviour
         }
         else
         {
-            textplayerTwoScore.font = LanguagesManagerTwoPlayer.instance.FontEnglish;
+            textplayerTwoScore.font = LanguagesManagerTwoPlayer.instance.FontArabic;
             textplayerTwoScore.text = playerTwoScore.ToString() + ArabicSupport.ArabicFixer.Fix("النقاط = ");
         }
 

@@ -41,7 +41,7 @@ public class UIOnePlayerController : MonoBehaviour
     
     private void OnApplicationQuit()
     {
-        if(LiveManager.instance.TravelTimePro.Minutes < 20)
+        if(LiveManager.instance.TravelTimePro.TotalMinutes < 20)
         {
             Debug.Log(LiveManager.instance.TravelTimePro.Minutes + " less the 20 minut");
         }

@@ -139,8 +139,13 @@ public static class PhotonNetwork
 
     public static bool CreateRoom(string roomName, RoomOptions roomOptions, TypedLobby typedLobby)
     {
-        if (!connected || room != null || roomName != null && Named(roomName) != null)
+        if (!connected || room != null)
             return false;
+        if (roomName != null && Named(roomName) != null)
+        {
+            Callback(1, "OnPhotonCreateRoomFailed", new object[] { 32766, "A game with the same name already exists" });
+            return false;
+        }
         room = new Room
         {
             roomName = roomName ?? "room" + ++roomsMade,
@@ -165,8 +170,13 @@ public static class PhotonNetwork
     public static bool JoinRoom(string roomName)
     {
         RoomInfo found = Named(roomName);
-        if (!connected || room != null || found == null || found.players >= found.max)
+        if (!connected || room != null)
             return false;
+        if (found == null || found.players >= found.max)
+        {
+            Callback(1, "OnPhotonJoinRoomFailed", new object[] { 32758, "Game does not exist or is full" });
+            return false;
+        }
         return Join(found);
     }
 
@@ -195,10 +205,10 @@ public static class PhotonNetwork
 
     // The other player and the rooms of others, which are not here: stand-in calls for tests and the console.
 
-    /// <summary>Another player's room on the server, with one or two players in it.</summary>
-    public static void OtherPlayerCreatesRoom(string roomName, int players)
+    /// <summary>Another player's room on the server, with one or two players in it; a hidden one is not listed.</summary>
+    public static void OtherPlayerCreatesRoom(string roomName, int players, bool visible = true)
     {
-        rooms.Add(new RoomInfo { roomName = roomName, players = players, max = 2 });
+        rooms.Add(new RoomInfo { roomName = roomName, players = players, max = 2, listed = visible });
     }
 
     /// <summary>The other player joins this client's room.</summary>

@@ -28,6 +28,7 @@ namespace UnityEngine.UI
 
     public class Toggle : Behaviour
     {
+        public bool isOn = true;
     }
 }
 

@@ -179,7 +179,10 @@ public class GameManager : MonoBehaviour
     {
         Debug.Log("OnApplicationPause");
         Debug.Log(pauseStatus);
-        LeaveGame();
+        if (pauseStatus)
+        {
+            LeaveGame();
+        }
         Debug.Log(".............");
     }
 
@@ -850,8 +853,8 @@ public class GameManager : MonoBehaviour
             buttons[i].gameObject.SetActive(true);
         }
 
-        masterScoreText.text = "Master : " + masterScore;
-        playerScoreText.text = "Player : " + playerScore;
+        roundCounterText.text = (lang == 0) ? "round : " + round : round + ArabicFixer.Fix("جولة : ");
+        GetScore();
     }
 
 

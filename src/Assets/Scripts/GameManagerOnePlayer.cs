@@ -859,6 +859,10 @@ public class GameManagerOnePlayer : MonoBehaviour
         {
             indexPAW = 1;
         }
+        else if (index == 12)
+        {
+            indexPAW = 5;
+        }
         else if (index == 36)
         {
             indexPAW = 14;

@@ -160,7 +160,7 @@ public class NetworkManager : MonoBehaviour
 
     void PlayerPrefsManager()
     {
-        if (!PlayerPrefs.HasKey("UserName"))
+        if (!PlayerPrefs.HasKey("UserName") || PlayerPrefs.GetString("UserName") == "Input")
         {
             panelNiclName.SetActive(true);
             PlayerPrefs.SetString("UserName", "Input");

@@ -132,7 +132,7 @@ public class RoomController : MonoBehaviour
             }
 
 
-            RoomOptions options = new RoomOptions() { IsVisible = true, MaxPlayers = 2 };
+            RoomOptions options = new RoomOptions() { IsVisible = isVisibleCheck.isOn, MaxPlayers = 2 };
             PhotonNetwork.CreateRoom(textInputCreateRoom.text, options, TypedLobby.Default);
             Debug.Log(textInputCreateRoom.text);
 
@@ -242,6 +242,18 @@ public class RoomController : MonoBehaviour
         panelWaitingForCreateRoom.SetActive(false);
         CancelInvoke("TimeElapsed");
         PhotonNetwork.LoadLevel("WaitingCreateRoom");
+    }
+
+    void OnPhotonCreateRoomFailed()
+    {
+        panelWaitingForCreateRoom.SetActive(false);
+        CancelInvoke("TimeElapsed");
+    }
+
+    void OnPhotonJoinRoomFailed()
+    {
+        panelWaitingForCreateRoom.SetActive(false);
+        CancelInvoke("TimeElapsed");
     }
 
     public void GetRoomNames()

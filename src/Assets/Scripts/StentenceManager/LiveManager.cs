@@ -128,7 +128,7 @@ public class LiveManager : MonoBehaviour
 
 	void OnApplicationQuit()
 	{
-		if (travelTime.Minutes < 20) 
+		if (travelTime.TotalMinutes < 20) 
 		{
 			Debug.Log(travelTime.Minutes + " less the 20 minut");
 

@@ -170,7 +170,7 @@ public class ScoreManager : MonoBehaviour
 
     private void AddCoinsEvery50Score()
     {
-        if (playerScore >= checkScore)
+        while (playerScore >= checkScore)
         {
 			scoreOfCoins = (scoreOfCoins + 10);
 

@@ -6,7 +6,7 @@ public class LanguagesManagerOnePlayer : MonoBehaviour
 {
     public static LanguagesManagerOnePlayer instance;
 
-    private int languageNumber;
+    private int languageNumber = 1;
 
     /// <summary>
     /// Fonts

@@ -6,7 +6,7 @@ public class LanguagesManagerTwoPlayer : MonoBehaviour
 {
     public static LanguagesManagerTwoPlayer instance;
 
-    private int languageNumber;
+    private int languageNumber = 1;
 
     /// <summary>
     /// Fonts
