@@ -211,8 +211,7 @@ public class Shop : MonoBehaviour
     }
     private bool CheckIfBoughtTheme(string nameTheme)
     {
-        int tmp = ThemeManageMainMenu.instance.CountOfThemePro;
-        for(int i = 0 ; i < tmp ; i++)
+        for(int i = 0 ; i < ThemeManageMainMenu.instance.CountOfThemePro ; i++)
         {
             string name = PlayerPrefs.GetString("ThemeName" + i);
             if(name == nameTheme)
