@@ -547,7 +547,7 @@ public class GameManagerTwoPlayer : MonoBehaviour
         {
             textRoundWin.font = LanguagesManagerTwoPlayer.instance.FontEnglish;
             textRound.font = LanguagesManagerTwoPlayer.instance.FontEnglish;
-            textRound.text = "Round " + (roundCounter).ToString();
+            textRound.text = "Round " + roundCounter.ToString();
 
             if (whoIsWon == "player1")
             {   
@@ -568,7 +568,7 @@ public class GameManagerTwoPlayer : MonoBehaviour
             textRoundWin.font = LanguagesManagerTwoPlayer.instance.FontArabic ;
             textRound.font = LanguagesManagerTwoPlayer.instance.FontArabic;
 
-            textRound.text = (roundCounter).ToString() + ArabicSupport.ArabicFixer.Fix("الجولة ");
+            textRound.text = roundCounter.ToString() + ArabicSupport.ArabicFixer.Fix("الجولة ");
 
             if (whoIsWon == "player1")
             {

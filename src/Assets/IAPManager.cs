@@ -108,7 +108,7 @@ public class IAPManager : MonoBehaviour {
         for (int i=0;i< (countOfCoinsArray[index] / 100);i++)
         {
             score += 100;
-            textScoreOfCoins.text = (score).ToString();
+            textScoreOfCoins.text = score.ToString();
             if((i+1) % 5 == 0)
                 AudioManagerMainMenu.instance.SourceSoundEffectPro.PlayOneShot(AudioManagerMainMenu.instance.CoinsAudioPro);
             yield return new WaitForSeconds(0f);

@@ -146,19 +146,19 @@ public class ScoreManager : MonoBehaviour
         {
             case "Easy":
 
-                playerScore = (playerScore + (round));
+                playerScore = (playerScore + round);
 
                 break;
 
             case "Medium":
 
-                playerScore = (playerScore + ((round) * 3));
+                playerScore = (playerScore + (round * 3));
 
                 break;
 
             case "Hard":
 
-                playerScore = (playerScore + ((round) * 5));
+                playerScore = (playerScore + (round * 5));
 
                 break;
         }
