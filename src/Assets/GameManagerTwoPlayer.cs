@@ -17,7 +17,7 @@ public class GameManagerTwoPlayer : MonoBehaviour
     private int playerTwoScore;
     private int round;
     private int indexOfPosition;
-    private int raw;
+    private int row;
     private int col;
     private int roundCounter;
 
@@ -158,67 +158,67 @@ public class GameManagerTwoPlayer : MonoBehaviour
         {
             case 0:
                 indexOfPosition = 0;
-                raw = 0;
+                row = 0;
                 col = 0;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 1:
                 indexOfPosition = 1;
-                raw = 0;
+                row = 0;
                 col = 1;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 2:
                 indexOfPosition = 2;
-                raw = 0;
+                row = 0;
                 col = 2;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 3:
                 indexOfPosition = 3;
-                raw = 1;
+                row = 1;
                 col = 0;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 4:
                 indexOfPosition = 4;
-                raw = 1;
+                row = 1;
                 col = 1;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 5:
                 indexOfPosition = 5;
-                raw = 1;
+                row = 1;
                 col = 2;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 6:
                 indexOfPosition = 6;
-                raw = 2;
+                row = 2;
                 col = 0;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 7:
                 indexOfPosition = 7;
-                raw = 2;
+                row = 2;
                 col = 1;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 8:
                 indexOfPosition = 8;
-                raw = 2;
+                row = 2;
                 col = 2;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
         }
         
         
     }
-    private void ClickOnButton(int raw ,int col , int indexOfButtonAndTextAndImage)
+    private void ClickOnButton(int row ,int col , int indexOfButtonAndTextAndImage)
     {
         checkButtons[indexOfButtonAndTextAndImage] = true;
-        checkValues[raw, col] = character;
-        texts[indexOfButtonAndTextAndImage].text = checkValues[raw, col];
+        checkValues[row, col] = character;
+        texts[indexOfButtonAndTextAndImage].text = checkValues[row, col];
 
         AudioManagerTwoPlayer.instance.XOCharDrowAudio();
         if(character == "X")

@@ -42,7 +42,7 @@ public class GameManagerOnePlayer : MonoBehaviour
     string[,] checkValues = new string[3, 3];
     bool[] checkButtons = new bool[9];
     int indexOfPosition;
-    int raw;
+    int row;
     int col;
 
     [SerializeField] Button[] buttons;
@@ -211,67 +211,67 @@ public class GameManagerOnePlayer : MonoBehaviour
         {
             case 0:
                 indexOfPosition = 0;
-                raw = 0;
+                row = 0;
                 col = 0;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 1:
                 indexOfPosition = 1;
-                raw = 0;
+                row = 0;
                 col = 1;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 2:
                 indexOfPosition = 2;
-                raw = 0;
+                row = 0;
                 col = 2;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 3:
                 indexOfPosition = 3;
-                raw = 1;
+                row = 1;
                 col = 0;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 4:
                 indexOfPosition = 4;
-                raw = 1;
+                row = 1;
                 col = 1;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 5:
                 indexOfPosition = 5;
-                raw = 1;
+                row = 1;
                 col = 2;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 6:
                 indexOfPosition = 6;
-                raw = 2;
+                row = 2;
                 col = 0;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 7:
                 indexOfPosition = 7;
-                raw = 2;
+                row = 2;
                 col = 1;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
             case 8:
                 indexOfPosition = 8;
-                raw = 2;
+                row = 2;
                 col = 2;
-                ClickOnButton(raw, col, indexOfPosition);
+                ClickOnButton(row, col, indexOfPosition);
                 break;
         }
     }
 
-    void ClickOnButton(int raw, int col, int indexOfPosition)
+    void ClickOnButton(int row, int col, int indexOfPosition)
     {
         checkButtons[indexOfPosition] = true;
-        checkValues[raw, col] = character;
+        checkValues[row, col] = character;
 
-        texts[indexOfPosition].text = checkValues[raw, col];
+        texts[indexOfPosition].text = checkValues[row, col];
 
         AudioManagerOnePlayer.instance.XOCharDrowAudio();
 
